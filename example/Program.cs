@@ -1,8 +1,8 @@
 using System;
 using UnityEngine;
 
-// The start: does the engine's part for one play of level 1, from the main menu to the level's end
-// and back, and prints what the player sees.
+// The start: does the engine's part for one play of level 1, from the main menu to the level's end,
+// and prints what the player sees.
 public static class Program
 {
 	static void Say (string what)
@@ -59,9 +59,5 @@ public static class Program
 			Say ("Leaving: \"" + game.notificationText.text + "\"");
 		}
 		Say ("Level complete panel open " + game.LevelComplete_CF2.activeSelf + ": \"" + game.levelCompText.text + "\", coins " + coinsBefore + " -> " + game.coins.text);
-		game.Next ();
-		Engine.Frame ();
-		Engine.Frame ();
-		Say ("Next: " + Engine.activeScene + ", level picker open " + Scenes.menu.levelSelectionPanel.activeSelf + ", coins " + Scenes.menu.coinText.text);
 	}
 }

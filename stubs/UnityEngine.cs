@@ -36,7 +36,8 @@ namespace UnityEngine
 
 		public static void Frame ()
 		{
-			List<Behaviour> live = Live ();
+			List<Behaviour> live = objects.Where (o => o.activeInHierarchy).SelectMany (o => o.components.OfType<Behaviour> ())
+				.Where (b => b.enabled).ToList ();
 			foreach (Behaviour b in live.Where (b => !b.started)) {
 				b.started = true;
 				b.Call ("Start");
@@ -65,12 +66,6 @@ namespace UnityEngine
 		public static void Press (KeyCode key)
 		{
 			keys.Add (key);
-		}
-
-		internal static List<Behaviour> Live ()
-		{
-			return objects.Where (o => o.activeInHierarchy).SelectMany (o => o.components.OfType<Behaviour> ())
-				.Where (b => b.enabled).ToList ();
 		}
 
 		internal static void Invoke (MonoBehaviour b, string method, float delay)
@@ -107,11 +102,7 @@ namespace UnityEngine
 
 		public static void Destroy (Object obj)
 		{
-			GameObject go = obj as GameObject;
-			if (go == null) {
-				((Component)obj).gameObject.components.Remove ((Component)obj);
-				return;
-			}
+			GameObject go = (GameObject)obj;
 			Engine.objects.Remove (go);
 			foreach (Transform child in go.transform.children)
 				Destroy (child.gameObject);

@@ -206,7 +206,7 @@ public class LevelTests : Play
 	}
 
 	[Fact]
-	public void Job22_RestartReloadsTheSceneAndMainMenuLeavesIt ()
+	public void Job22_RestartReloadsTheScene ()
 	{
 		GameManagerScript game = Level (4, "Snow_Scene");
 		game.Pause ();
@@ -215,11 +215,6 @@ public class LevelTests : Play
 		Engine.Frame ();
 		Assert.Equal ("Snow_Scene", Engine.activeScene);
 		Assert.NotSame (game, GameManagerScript.Instance);
-		Assert.Equal (1, Time.timeScale);
-		GameManagerScript.Instance.Pause ();
-		GameManagerScript.Instance.MainMenu ();
-		Engine.Frame ();
-		Assert.Equal ("MainMenu", Engine.activeScene);
 		Assert.Equal (1, Time.timeScale);
 	}
 

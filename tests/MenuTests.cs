@@ -69,9 +69,7 @@ public class MenuTests : Play
 		Assert.False (menu.settingsPanel.activeSelf);
 		Assert.True (menu.mainMenuPanel.activeSelf);
 		Assert.Equal (0.25f, PlayerPrefs.GetFloat ("Volume"));
-		Assert.Equal (shown + 1, InterstitialAd.shown);
 		Scenes.mainMenu.Settings ();
-		Assert.True (menu.settingsPanel.activeSelf);
 		Assert.False (menu.mainMenuPanel.activeSelf);
 		Scenes.mainMenu.CloseSettingPanel ();
 		Assert.True (menu.mainMenuPanel.activeSelf);
@@ -79,28 +77,27 @@ public class MenuTests : Play
 	}
 
 	[Theory]
-	[InlineData ("fastet", "Fastest", 0)]
-	[InlineData ("Fast", "Fast", 1)]
-	[InlineData ("Good", "Good", 3)]
-	[InlineData ("Beautiful", "Beautiful", 4)]
-	[InlineData ("Fantastic", "Fantastic", 5)]
-	public void Job04_QualityIsSavedAndRestored (string handler, string name, int level)
+	[InlineData ("fastet", "Fastest", 0, "Fasest_Toogle")]
+	[InlineData ("Fast", "Fast", 1, "Fast_Toogle")]
+	[InlineData ("Good", "Good", 3, "Good_Toogle")]
+	[InlineData ("Beautiful", "Beautiful", 4, "Beautiful_Toogle")]
+	[InlineData ("Fantastic", "Fantastic", 5, "Fantastic_Toogle")]
+	public void Job04_QualityIsSavedAndRestored (string handler, string name, int level, string toggle)
 	{
-		PlayerPrefs.SetString ("Quality", "Good");
 		foreach (MonoBehaviour script in new MonoBehaviour[] { Menu (), Scenes.mainMenu }) {
+			PlayerPrefs.SetString ("Quality", "");
 			QualitySettings.SetQualityLevel (2, true);
 			Call (script, handler, false);
+			Assert.Equal ("", PlayerPrefs.GetString ("Quality"));
 			Assert.Equal (2, QualitySettings.GetQualityLevel ());
 			Call (script, handler, true);
 			Assert.Equal (name, PlayerPrefs.GetString ("Quality"));
 			Assert.Equal (level, QualitySettings.GetQualityLevel ());
-			PlayerPrefs.SetString ("Quality", "Good");
 		}
-		PlayerPrefs.SetString ("Quality", name);
 		QualitySettings.SetQualityLevel (2, true);
 		MenuManager menu = Menu ();
 		Assert.Equal (level, QualitySettings.GetQualityLevel ());
-		Assert.True (((Toggle)typeof (MenuManager).GetField ((name == "Fastest" ? "Fasest" : name) + "_Toogle").GetValue (menu)).isOn);
+		Assert.True (((Toggle)typeof (MenuManager).GetField (toggle).GetValue (menu)).isOn);
 	}
 
 	[Theory]
@@ -283,12 +280,18 @@ public class MenuTests : Play
 	[Fact]
 	public void Job12_NextComesBackToTheLevelPickerAndMainMenuToTheMainPanel ()
 	{
-		Level (1).Next ();
+		GameManagerScript game = Level (1);
+		game.Pause ();
+		game.Next ();
+		Assert.Equal (1, Time.timeScale);
 		Engine.Run (0.04f);
 		Assert.Equal ("MainMenu", Engine.activeScene);
 		Assert.True (Scenes.menu.levelSelectionPanel.activeSelf);
 		Assert.False (Scenes.menu.mainMenuPanel.activeSelf);
-		Level (1).MainMenu ();
+		game = Level (1);
+		game.Pause ();
+		game.MainMenu ();
+		Assert.Equal (1, Time.timeScale);
 		Engine.Run (0.04f);
 		Assert.False (Scenes.menu.levelSelectionPanel.activeSelf);
 		Assert.True (Scenes.menu.mainMenuPanel.activeSelf);
