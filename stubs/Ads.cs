@@ -76,12 +76,10 @@ namespace GoogleMobileAds.Api
 	public class InterstitialAd
 	{
 		public static int shown;
-		public readonly string adUnitId;
 		bool loaded;
 
 		public InterstitialAd (string adUnitId)
 		{
-			this.adUnitId = adUnitId;
 		}
 
 		public void LoadAd (AdRequest request)
