@@ -55,7 +55,7 @@ public static class Program
 				Say ("Door pressed: button shows " + game.Door_btn.image.sprite.name + ", \"" + game.notificationText.text + "\"");
 			}
 			CartScript.moveSpeed = 1f;
-			station.gameObject.SendMessage ("OnTriggerExit");
+			station.gameObject.SendMessage ("OnTriggerExit", Scenes.truck);
 			Say ("Leaving: \"" + game.notificationText.text + "\"");
 		}
 		Say ("Level complete panel open " + game.LevelComplete_CF2.activeSelf + ": \"" + game.levelCompText.text + "\", coins " + coinsBefore + " -> " + game.coins.text);

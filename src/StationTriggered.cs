@@ -63,7 +63,9 @@ public class StationTriggered : MonoBehaviour {
 		} 
 	}
 
-	void OnTriggerExit(){
+	void OnTriggerExit(Collider col){
+		if (col.gameObject.tag != "Truck")
+			return;
 		
 		doorButton.interactable = false;
 		once = false;

@@ -87,7 +87,7 @@ public class LevelTests : Play
 		Assert.Equal ("Passenger aboard. Close Door", game.notificationText.text);
 		Assert.Equal ("2", game.RemStation.text);
 		game.Door ();
-		first.gameObject.SendMessage ("OnTriggerExit");
+		first.gameObject.SendMessage ("OnTriggerExit", Scenes.truck);
 		Assert.Equal ("On The Way", game.notificationText.text);
 		Assert.False (game.Door_btn.interactable);
 		Assert.False (GameManagerScript.doorButtonCheck);
@@ -98,6 +98,9 @@ public class LevelTests : Play
 		for (int step = 0; step < 3; step++)
 			Stay (next);
 		Assert.Equal ("Stopped on station", game.notificationText.text);
+		Assert.Equal ("1", game.RemStation.text);
+		next.gameObject.SendMessage ("OnTriggerExit", new GameObject ("Rock").AddComponent<Collider> ());
+		Stay (next);
 		Assert.Equal ("1", game.RemStation.text);
 	}
 
