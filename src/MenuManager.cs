@@ -111,6 +111,11 @@ public class MenuManager : MonoBehaviour
         MusicMain.volume = Music.value;
     }
 
+    void OnDestroy()
+    {
+        RewardBasedVideoAd.Instance.OnAdRewarded -= this.HandleRewardBasedVideoRewarded;
+    }
+
 
 
     public void fastet(bool value)

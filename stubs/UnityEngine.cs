@@ -20,10 +20,12 @@ namespace UnityEngine
 		internal static List<KeyCode> keys = new List<KeyCode> ();
 		static List<Tuple<double, MonoBehaviour, string>> invokes = new List<Tuple<double, MonoBehaviour, string>> ();
 
-		// Ends the current scene's objects, lets buildScene make the named one, then wakes it.
+		// Ends the current scene's objects (OnDestroy), lets buildScene make the named one, then wakes it.
 		public static void Load (string name)
 		{
 			pending = null;
+			foreach (Behaviour b in objects.SelectMany (o => o.components.OfType<Behaviour> ()).Where (b => b.awake).ToList ())
+				b.Call ("OnDestroy");
 			objects.Clear ();
 			invokes.Clear ();
 			activeScene = name;

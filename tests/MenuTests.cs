@@ -225,6 +225,7 @@ public class MenuTests : Play
 	public void Job10_AGoogleRewardedVideoPays50 ()
 	{
 		PlayerPrefs.SetInt ("Coins", 10);
+		Menu ();
 		MenuManager menu = Menu ();
 		RewardBasedVideoAd.Instance.SetLoaded (new Reward { Type = "coins", Amount = 50 });
 		Advertisement.SetReady ("rewardedVideo", ShowResult.Finished);
