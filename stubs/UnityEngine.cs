@@ -20,13 +20,12 @@ namespace UnityEngine
 		internal static List<KeyCode> keys = new List<KeyCode> ();
 		static List<Tuple<double, MonoBehaviour, string>> invokes = new List<Tuple<double, MonoBehaviour, string>> ();
 
-		// Ends the current scene's objects (OnDestroy), lets buildScene make the named one, then wakes it.
+		// Destroys the current scene's objects, lets buildScene make the named one, then wakes it.
 		public static void Load (string name)
 		{
 			pending = null;
-			foreach (Behaviour b in objects.SelectMany (o => o.components.OfType<Behaviour> ()).Where (b => b.awake).ToList ())
-				b.Call ("OnDestroy");
-			objects.Clear ();
+			foreach (GameObject go in objects.Where (o => o.transform.parent == null).ToList ())
+				Object.Destroy (go);
 			invokes.Clear ();
 			activeScene = name;
 			loading = true;
@@ -105,6 +104,8 @@ namespace UnityEngine
 		public static void Destroy (Object obj)
 		{
 			GameObject go = (GameObject)obj;
+			foreach (Behaviour b in go.components.OfType<Behaviour> ().Where (b => b.awake))
+				b.Call ("OnDestroy");
 			Engine.objects.Remove (go);
 			foreach (Transform child in go.transform.children)
 				Destroy (child.gameObject);
