@@ -4,7 +4,7 @@ using UnityEngine.Advertisements;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 14 to 26: a level scene, and the two scripts that other scenes carry.
+// A level scene, and the two scripts that other scenes carry.
 public class LevelTests : Play
 {
 	// One physics step of the truck standing in a station, then a frame.
@@ -17,7 +17,7 @@ public class LevelTests : Play
 	[Theory]
 	[InlineData (5, true)]
 	[InlineData (6, false)]
-	public void Job14_LevelSetupFollowsTheSavedLevel (int level, bool rain)
+	public void LevelSetupFollowsTheSavedLevel (int level, bool rain)
 	{
 		PlayerPrefs.SetInt ("Level", level);
 		Engine.Load ("Snow_Scene");
@@ -31,7 +31,7 @@ public class LevelTests : Play
 	}
 
 	[Fact]
-	public void Job15_CountdownBorrowsMinutesAndEndsTheGameOnce ()
+	public void CountdownBorrowsMinutesAndEndsTheGameOnce ()
 	{
 		GameManagerScript game = Level (2);
 		Timer timer = Object.FindObjectOfType<Timer> ();
@@ -47,7 +47,7 @@ public class LevelTests : Play
 	}
 
 	[Fact]
-	public void Job16_HudShowsHalfSpeedClockStationsAndCoins ()
+	public void HudShowsHalfSpeedClockStationsAndCoins ()
 	{
 		PlayerPrefs.SetInt ("Coins", 75);
 		GameManagerScript game = Level (1);
@@ -58,7 +58,7 @@ public class LevelTests : Play
 	}
 
 	[Fact]
-	public void Job17_DoorCyclesClosedOpenClosed ()
+	public void DoorCyclesClosedOpenClosed ()
 	{
 		GameManagerScript game = Level (1);
 		string[] sprites = { "DoorOpen", "DoorClosed", "DoorOpen" };
@@ -72,7 +72,7 @@ public class LevelTests : Play
 	}
 
 	[Fact]
-	public void Job18_FirstStationBoardsAndLaterOnesCount ()
+	public void FirstStationBoardsAndLaterOnesCount ()
 	{
 		GameManagerScript game = Level (1);
 		StationTriggered first = Scenes.stations [0], next = Scenes.stations [1];
@@ -105,7 +105,7 @@ public class LevelTests : Play
 	}
 
 	[Fact]
-	public void Job18_BrakingStopsAtZeroAndNotOnceTheDoorIsUsed ()
+	public void BrakingStopsAtZeroAndNotOnceTheDoorIsUsed ()
 	{
 		Level (1);
 		CartScript.moveSpeed = 0.12f;
@@ -121,7 +121,7 @@ public class LevelTests : Play
 	}
 
 	[Fact]
-	public void Job19_LastStationCompletesTheLevelOnce ()
+	public void LastStationCompletesTheLevelOnce ()
 	{
 		GameManagerScript game = Level (1);
 		StationTriggered.startOnce = true;
@@ -153,7 +153,7 @@ public class LevelTests : Play
 	[InlineData (12, 110, 450)]
 	[InlineData (12, 111, 350)]
 	[InlineData (13, 60, 0)]
-	public void Job19_CoinsFollowTheLevelGroupAndRoundedTime (int level, int clock, int coins)
+	public void CoinsFollowTheLevelGroupAndRoundedTime (int level, int clock, int coins)
 	{
 		GameManagerScript game = Level (level > 12 ? 1 : level);
 		PlayerPrefs.SetInt ("Level", level);
@@ -166,7 +166,7 @@ public class LevelTests : Play
 	}
 
 	[Fact]
-	public void Job20_WaterEndsTheGameWithAnInterstitial ()
+	public void WaterEndsTheGameWithAnInterstitial ()
 	{
 		GameManagerScript game = Level (1);
 		int shown = InterstitialAd.shown;
@@ -183,7 +183,7 @@ public class LevelTests : Play
 	}
 
 	[Fact]
-	public void Job20_AReadyUnityAdIsShownInstead ()
+	public void AReadyUnityAdIsShownInstead ()
 	{
 		GameManagerScript game = Level (1);
 		Advertisement.SetReady (Advertisement.defaultPlacement, ShowResult.Finished);
@@ -195,7 +195,7 @@ public class LevelTests : Play
 	}
 
 	[Fact]
-	public void Job21_PauseAndResume ()
+	public void PauseAndResume ()
 	{
 		GameManagerScript game = Level (1);
 		int shown = InterstitialAd.shown;
@@ -209,7 +209,7 @@ public class LevelTests : Play
 	}
 
 	[Fact]
-	public void Job22_RestartReloadsTheScene ()
+	public void RestartReloadsTheScene ()
 	{
 		GameManagerScript game = Level (4, "Snow_Scene");
 		game.Pause ();
@@ -222,14 +222,14 @@ public class LevelTests : Play
 	}
 
 	[Fact]
-	public void Job23_RateUsOpensTheStorePage ()
+	public void RateUsOpensTheStorePage ()
 	{
 		Level (1).RateUs ();
 		Assert.StartsWith ("https://play.google.com/store/apps/details?id=", Application.lastURL);
 	}
 
 	[Fact]
-	public void Job24_HornPlaysAtHalfVolumeAndDoesNotStack ()
+	public void HornPlaysAtHalfVolumeAndDoesNotStack ()
 	{
 		GameManagerScript game = Level (1);
 		AudioSource source = game.GetComponent<AudioSource> ();
@@ -246,7 +246,7 @@ public class LevelTests : Play
 	}
 
 	[Fact]
-	public void Job25_VehicleTurnsTwoDegreesAFrame ()
+	public void VehicleTurnsTwoDegreesAFrame ()
 	{
 		RotateVehicle vehicle = null;
 		Engine.buildScene = name => vehicle = new GameObject ("Vehicle").AddComponent<RotateVehicle> ();
@@ -259,7 +259,7 @@ public class LevelTests : Play
 	[Theory]
 	[InlineData ("Unlocked", false)]
 	[InlineData ("locked", true)]
-	public void Job26_UnlockedWeaponsLoseTheirOverlay (string saved, bool locked)
+	public void UnlockedWeaponsLoseTheirOverlay (string saved, bool locked)
 	{
 		PlayerPrefs.SetString ("Rifle", saved);
 		UnlockWeapons overlay = null;

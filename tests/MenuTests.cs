@@ -4,7 +4,7 @@ using UnityEngine.Advertisements;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 1 to 13: the MainMenu scene and its loading screen.
+// The MainMenu scene and its loading screen.
 public class MenuTests : Play
 {
 	static GameObject Lock (MenuManager menu, int level)
@@ -13,7 +13,7 @@ public class MenuTests : Play
 	}
 
 	[Fact]
-	public void Job01_MenuOpensWithTheSavedSettingsAndAsksForAds ()
+	public void MenuOpensWithTheSavedSettingsAndAsksForAds ()
 	{
 		PlayerPrefs.SetInt ("Coins", 120);
 		PlayerPrefs.SetString ("Controls", "Tilt");
@@ -32,7 +32,7 @@ public class MenuTests : Play
 	}
 
 	[Fact]
-	public void Job01_FirstStartUsesTheDefaultsAndAnUnknownQualityIsGood ()
+	public void FirstStartUsesTheDefaultsAndAnUnknownQualityIsGood ()
 	{
 		PlayerPrefs.SetString ("Quality", "Ultra");
 		QualitySettings.SetQualityLevel (5, true);
@@ -46,7 +46,7 @@ public class MenuTests : Play
 	}
 
 	[Fact]
-	public void Job02_MusicFollowsTheSlider ()
+	public void MusicFollowsTheSlider ()
 	{
 		MenuManager menu = Menu ();
 		menu.Music.value = 0.3f;
@@ -55,7 +55,7 @@ public class MenuTests : Play
 	}
 
 	[Fact]
-	public void Job03_SettingsOpenAndCloseWithAnInterstitial ()
+	public void SettingsOpenAndCloseWithAnInterstitial ()
 	{
 		MenuManager menu = Menu ();
 		menu.Settings ();
@@ -82,7 +82,7 @@ public class MenuTests : Play
 	[InlineData ("Good", "Good", 3, "Good_Toogle")]
 	[InlineData ("Beautiful", "Beautiful", 4, "Beautiful_Toogle")]
 	[InlineData ("Fantastic", "Fantastic", 5, "Fantastic_Toogle")]
-	public void Job04_QualityIsSavedAndRestored (string handler, string name, int level, string toggle)
+	public void QualityIsSavedAndRestored (string handler, string name, int level, string toggle)
 	{
 		foreach (MonoBehaviour script in new MonoBehaviour[] { Menu (), Scenes.mainMenu }) {
 			PlayerPrefs.SetString ("Quality", "");
@@ -106,7 +106,7 @@ public class MenuTests : Play
 	[InlineData ("Arrows", "Controls", "Arrows")]
 	[InlineData ("AutomaticGear", "Gearbox", "Automatic")]
 	[InlineData ("ManualGear", "Gearbox", "Manual")]
-	public void Job05_ControlsAndGearboxAreSaved (string handler, string key, string value)
+	public void ControlsAndGearboxAreSaved (string handler, string key, string value)
 	{
 		Menu ();
 		PlayerPrefs.SetString (key, "none");
@@ -117,7 +117,7 @@ public class MenuTests : Play
 	}
 
 	[Fact]
-	public void Job06_PlayOpensTheLevelPicker ()
+	public void PlayOpensTheLevelPicker ()
 	{
 		MenuManager menu = Menu ();
 		menu.Play ();
@@ -130,7 +130,7 @@ public class MenuTests : Play
 	}
 
 	[Fact]
-	public void Job07_LevelPickerPlaysUnlockedLevelsAndAsksForLockedOnes ()
+	public void LevelPickerPlaysUnlockedLevelsAndAsksForLockedOnes ()
 	{
 		PlayerPrefs.SetInt ("jeepLevelCompleted", 2);
 		MenuManager menu = Menu ();
@@ -162,7 +162,7 @@ public class MenuTests : Play
 	[InlineData (10, 3000)]
 	[InlineData (11, 3200)]
 	[InlineData (12, 4000)]
-	public void Job08_UnlockingALevelCostsItsPrice (int level, int price)
+	public void UnlockingALevelCostsItsPrice (int level, int price)
 	{
 		PlayerPrefs.SetInt ("Coins", price - 1);
 		MenuManager menu = Menu ();
@@ -184,7 +184,7 @@ public class MenuTests : Play
 	}
 
 	[Fact]
-	public void Job08_UnlockRaisesProgressOnlyWhileItIsNotAboveLevel ()
+	public void UnlockRaisesProgressOnlyWhileItIsNotAboveLevel ()
 	{
 		PlayerPrefs.SetInt ("Coins", 1000);
 		PlayerPrefs.SetInt ("Level", 3);
@@ -205,7 +205,7 @@ public class MenuTests : Play
 	}
 
 	[Fact]
-	public void Job09_SceneHintsShowAndClear ()
+	public void SceneHintsShowAndClear ()
 	{
 		MenuManager menu = Menu ();
 		menu.Snow ();
@@ -222,7 +222,7 @@ public class MenuTests : Play
 	}
 
 	[Fact]
-	public void Job10_AGoogleRewardedVideoPays50 ()
+	public void AGoogleRewardedVideoPays50 ()
 	{
 		PlayerPrefs.SetInt ("Coins", 10);
 		Menu ();
@@ -240,7 +240,7 @@ public class MenuTests : Play
 	[Theory]
 	[InlineData (ShowResult.Finished, 60)]
 	[InlineData (ShowResult.Skipped, 10)]
-	public void Job10_AUnityAdsVideoPaysOnlyWhenFinished (ShowResult result, int coins)
+	public void AUnityAdsVideoPaysOnlyWhenFinished (ShowResult result, int coins)
 	{
 		PlayerPrefs.SetInt ("Coins", 10);
 		MenuManager menu = Menu ();
@@ -251,7 +251,7 @@ public class MenuTests : Play
 	}
 
 	[Fact]
-	public void Job10_WithNoAdReadyNothingIsPaid ()
+	public void WithNoAdReadyNothingIsPaid ()
 	{
 		MenuManager menu = Menu ();
 		menu.ShowRewardedVideoAds ();
@@ -262,7 +262,7 @@ public class MenuTests : Play
 	}
 
 	[Fact]
-	public void Job11_QuitButtonsAndEscapeQuit ()
+	public void QuitButtonsAndEscapeQuit ()
 	{
 		MenuManager menu = Menu ();
 		Engine.Frame ();
@@ -279,7 +279,7 @@ public class MenuTests : Play
 	}
 
 	[Fact]
-	public void Job12_NextComesBackToTheLevelPickerAndMainMenuToTheMainPanel ()
+	public void NextComesBackToTheLevelPickerAndMainMenuToTheMainPanel ()
 	{
 		GameManagerScript game = Level (1);
 		game.Pause ();
@@ -303,7 +303,7 @@ public class MenuTests : Play
 	[InlineData (4, "Snow_Scene")]
 	[InlineData (12, "City_Scene2")]
 	[InlineData (13, "MainMenu")]
-	public void Job13_LoadingPicksTheLevelsScene (int level, string scene)
+	public void LoadingPicksTheLevelsScene (int level, string scene)
 	{
 		Menu ();
 		int shown = InterstitialAd.shown;
