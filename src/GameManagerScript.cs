@@ -18,8 +18,8 @@ public class GameManagerScript : MonoBehaviour
 	public Sprite s2;
 	public Button Door_btn;
 	public static bool doorButtonCheck;
-	int n;
-	int i;
+	int unlockedLevel;
+	int level;
 	int lvl;
 	bool once;
 	public GameObject CF2Canvas;
@@ -41,8 +41,8 @@ public class GameManagerScript : MonoBehaviour
 		time = 0;
 		DoorCounter = 0;
 		Instance = this;
-		n = PlayerPrefs.GetInt ("jeepLevelCompleted", 1);
-		i = PlayerPrefs.GetInt("Level", 1);
+		unlockedLevel = PlayerPrefs.GetInt ("jeepLevelCompleted", 1);
+		level = PlayerPrefs.GetInt("Level", 1);
 
         // Requested up front so an interstitial can already be loaded by the first pause or
         // ending.

@@ -3,11 +3,11 @@ using UnityEngine.SceneManagement;
 
 public class LevelIconController : MonoBehaviour {
 	public int level;
-	int n;
+	int unlockedLevel;
 
 	// Use this for initialization
 	void Start () {
-		n = PlayerPrefs.GetInt ("jeepLevelCompleted", 1);
+		unlockedLevel = PlayerPrefs.GetInt ("jeepLevelCompleted", 1);
 		 
 	}
 	
@@ -15,7 +15,7 @@ public class LevelIconController : MonoBehaviour {
 	void Update () {
 		// Levels up to the saved progress (default 1, read once in Start) get their first child
 		// hidden.
-		if (level <= n) {
+		if (level <= unlockedLevel) {
 
 			if (transform.childCount > 0) {
 				transform.GetChild (0).gameObject.SetActive (false);

@@ -38,7 +38,7 @@ public class MenuManager : MonoBehaviour
 
     private bool AdhasShown;
 
-    int n, i;
+    int unlockedLevel, level;
 
     public int selectedLevel;
     public GameObject[] levels;
@@ -228,8 +228,8 @@ public class MenuManager : MonoBehaviour
     public void UnlockLevel()
     {
 
-        n = PlayerPrefs.GetInt("jeepLevelCompleted", 1);
-        i = PlayerPrefs.GetInt("Level", 1);
+        unlockedLevel = PlayerPrefs.GetInt("jeepLevelCompleted", 1);
+        level = PlayerPrefs.GetInt("Level", 1);
 
 
         int coins = PlayerPrefs.GetInt("Coins", 50);
@@ -241,9 +241,9 @@ public class MenuManager : MonoBehaviour
                 levels[selectedLevel - 1].gameObject.transform.GetChild(0).gameObject.SetActive(false);
                 PlayerPrefs.SetInt("Coins", PlayerPrefs.GetInt("Coins") - 200);
 
-                if (n <= i)
+                if (unlockedLevel <= level)
                 {
-                    PlayerPrefs.SetInt("jeepLevelCompleted", ++i);
+                    PlayerPrefs.SetInt("jeepLevelCompleted", ++level);
                 }
             }
             else
@@ -264,9 +264,9 @@ public class MenuManager : MonoBehaviour
                 levels[selectedLevel - 1].gameObject.transform.GetChild(0).gameObject.SetActive(false);
                 PlayerPrefs.SetInt("Coins", PlayerPrefs.GetInt("Coins") - 500);
 
-                if (n <= i)
+                if (unlockedLevel <= level)
                 {
-                    PlayerPrefs.SetInt("jeepLevelCompleted", ++i);
+                    PlayerPrefs.SetInt("jeepLevelCompleted", ++level);
                 }
             }
             else
@@ -283,9 +283,9 @@ public class MenuManager : MonoBehaviour
                 levels[selectedLevel - 1].gameObject.transform.GetChild(0).gameObject.SetActive(false);
                 PlayerPrefs.SetInt("Coins", PlayerPrefs.GetInt("Coins") - 800);
 
-                if (n <= i)
+                if (unlockedLevel <= level)
                 {
-                    PlayerPrefs.SetInt("jeepLevelCompleted", ++i);
+                    PlayerPrefs.SetInt("jeepLevelCompleted", ++level);
                 }
             }
             else
@@ -302,9 +302,9 @@ public class MenuManager : MonoBehaviour
                 levels[selectedLevel - 1].gameObject.transform.GetChild(0).gameObject.SetActive(false);
                 PlayerPrefs.SetInt("Coins", PlayerPrefs.GetInt("Coins") - 1000);
 
-                if (n <= i)
+                if (unlockedLevel <= level)
                 {
-                    PlayerPrefs.SetInt("jeepLevelCompleted", ++i);
+                    PlayerPrefs.SetInt("jeepLevelCompleted", ++level);
                 }
             }
             else
@@ -321,9 +321,9 @@ public class MenuManager : MonoBehaviour
                 levels[selectedLevel - 1].gameObject.transform.GetChild(0).gameObject.SetActive(false);
                 PlayerPrefs.SetInt("Coins", PlayerPrefs.GetInt("Coins") - 1300);
 
-                if (n <= i)
+                if (unlockedLevel <= level)
                 {
-                    PlayerPrefs.SetInt("jeepLevelCompleted", ++i);
+                    PlayerPrefs.SetInt("jeepLevelCompleted", ++level);
                 }
             }
             else
@@ -340,9 +340,9 @@ public class MenuManager : MonoBehaviour
                 levels[selectedLevel - 1].gameObject.transform.GetChild(0).gameObject.SetActive(false);
                 PlayerPrefs.SetInt("Coins", PlayerPrefs.GetInt("Coins") - 1600);
 
-                if (n <= i)
+                if (unlockedLevel <= level)
                 {
-                    PlayerPrefs.SetInt("jeepLevelCompleted", ++i);
+                    PlayerPrefs.SetInt("jeepLevelCompleted", ++level);
                 }
             }
             else
@@ -358,9 +358,9 @@ public class MenuManager : MonoBehaviour
                 levels[selectedLevel - 1].gameObject.transform.GetChild(0).gameObject.SetActive(false);
                 PlayerPrefs.SetInt("Coins", PlayerPrefs.GetInt("Coins") - 2000);
 
-                if (n <= i)
+                if (unlockedLevel <= level)
                 {
-                    PlayerPrefs.SetInt("jeepLevelCompleted", ++i);
+                    PlayerPrefs.SetInt("jeepLevelCompleted", ++level);
                 }
             }
             else
@@ -377,9 +377,9 @@ public class MenuManager : MonoBehaviour
                 levels[selectedLevel - 1].gameObject.transform.GetChild(0).gameObject.SetActive(false);
                 PlayerPrefs.SetInt("Coins", PlayerPrefs.GetInt("Coins") - 2500);
 
-                if (n <= i)
+                if (unlockedLevel <= level)
                 {
-                    PlayerPrefs.SetInt("jeepLevelCompleted", ++i);
+                    PlayerPrefs.SetInt("jeepLevelCompleted", ++level);
                 }
             }
             else
@@ -396,9 +396,9 @@ public class MenuManager : MonoBehaviour
                 levels[selectedLevel - 1].gameObject.transform.GetChild(0).gameObject.SetActive(false);
                 PlayerPrefs.SetInt("Coins", PlayerPrefs.GetInt("Coins") - 3000);
 
-                if (n <= i)
+                if (unlockedLevel <= level)
                 {
-                    PlayerPrefs.SetInt("jeepLevelCompleted", ++i);
+                    PlayerPrefs.SetInt("jeepLevelCompleted", ++level);
                 }
             }
             else
@@ -415,9 +415,9 @@ public class MenuManager : MonoBehaviour
                 levels[selectedLevel - 1].gameObject.transform.GetChild(0).gameObject.SetActive(false);
                 PlayerPrefs.SetInt("Coins", PlayerPrefs.GetInt("Coins") - 3200);
 
-                if (n <= i)
+                if (unlockedLevel <= level)
                 {
-                    PlayerPrefs.SetInt("jeepLevelCompleted", ++i);
+                    PlayerPrefs.SetInt("jeepLevelCompleted", ++level);
                 }
             }
             else
@@ -434,9 +434,9 @@ public class MenuManager : MonoBehaviour
                 levels[selectedLevel - 1].gameObject.transform.GetChild(0).gameObject.SetActive(false);
                 PlayerPrefs.SetInt("Coins", PlayerPrefs.GetInt("Coins") - 4000);
 
-                if (n <= i)
+                if (unlockedLevel <= level)
                 {
-                    PlayerPrefs.SetInt("jeepLevelCompleted", ++i);
+                    PlayerPrefs.SetInt("jeepLevelCompleted", ++level);
                 }
             }
             else
