@@ -31,13 +31,13 @@ public class GameManagerScript : MonoBehaviour
 	public Text coins;
 	float time;
 	public Text levelCompText;
-    AudioSource jeckAudioSource;
+    AudioSource hornAudioSource;
     public AudioClip impact_horn;
     // Use this for initialization
     void Start() {
 		checkBool = false;
 		doorButtonCheck = false;
-		jeckAudioSource = GetComponent<AudioSource> ();
+		hornAudioSource = GetComponent<AudioSource> ();
 		time = 0;
 		DoorCounter = 0;
 		Instance = this;
@@ -240,9 +240,9 @@ public class GameManagerScript : MonoBehaviour
     public void Horn()
     {
      // Skipped while any clip on this source is playing, so repeated taps don't stack horns.
-     if (!jeckAudioSource.isPlaying)
+     if (!hornAudioSource.isPlaying)
             {
-                jeckAudioSource.PlayOneShot(impact_horn, 0.5f);
+                hornAudioSource.PlayOneShot(impact_horn, 0.5f);
             }
     }
 	/// <summary>
