@@ -58,22 +58,22 @@ public class MenuManager : MonoBehaviour
                 PlayerPrefs.SetString("Controls", "Arrows"); //Intialize controls with Arrows
 
 
-        if (PlayerPrefs.GetString("Quality") == ("Fastest"))
+        if (PlayerPrefs.GetString("Quality") == "Fastest")
         {
             Fasest_Toogle.isOn = true;
             QualitySettings.SetQualityLevel(0, true);
         }
-        else if (PlayerPrefs.GetString("Quality") == ("Fast"))
+        else if (PlayerPrefs.GetString("Quality") == "Fast")
         {
             Fast_Toogle.isOn = true;
             QualitySettings.SetQualityLevel(1, true);
         }
-        else if (PlayerPrefs.GetString("Quality") == ("Beautiful"))
+        else if (PlayerPrefs.GetString("Quality") == "Beautiful")
         {
             Beautiful_Toogle.isOn = true;
             QualitySettings.SetQualityLevel(4, true);
         }
-        else if (PlayerPrefs.GetString("Quality") == ("Fantastic"))
+        else if (PlayerPrefs.GetString("Quality") == "Fantastic")
         {
             Fantastic_Toogle.isOn = true;
             QualitySettings.SetQualityLevel(5, true);
@@ -457,20 +457,7 @@ public class MenuManager : MonoBehaviour
 
     public void RequestRewardBasedVideo()
     {
-#if UNITY_EDITOR || UNITY_ANDROID
-
-        string rewardedVideoAdUnitId = rewardedAdID;
-
-#elif UNITY_IOS
-
-        string rewardedVideoAdUnitId = rewardedAdID;
-
-#else
-        string rewardedVideoAdUnitId = rewardedAdID;
-
-#endif
-
-        this.rewardBasedVideo.LoadAd(new AdRequest.Builder().Build(), rewardedVideoAdUnitId);
+        this.rewardBasedVideo.LoadAd(new AdRequest.Builder().Build(), rewardedAdID);
     }
 
     public void ShowRewardedVideoAds()
@@ -521,8 +508,6 @@ public class MenuManager : MonoBehaviour
     }
     public void HandleRewardBasedVideoRewarded(object sender, GoogleMobileAds.Api.Reward args)
     {
-        string type = args.Type;
-        double amount = args.Amount;
         sceneText.text = "Great, you have been rewarded with 50 coins";
         PlayerPrefs.SetInt("Coins", PlayerPrefs.GetInt("Coins") + 50);
         coinText.text = PlayerPrefs.GetInt("Coins", 50).ToString();
