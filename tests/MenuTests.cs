@@ -26,7 +26,7 @@ public class MenuTests : Play
 		int shown = InterstitialAd.shown;
 		GoogleMobileAdsScript.Instance.ShowInterstitial ();
 		Assert.Equal (shown + 1, InterstitialAd.shown);
-		RewardBasedVideoAd.Instance.SetLoaded (new Reward { Type = "coins", Amount = 50 });
+		RewardBasedVideoAd.Instance.SetLoaded (new Reward ());
 		RewardBasedVideoAd.Instance.Show ();
 		Assert.Equal ("170", menu.coinText.text);
 	}
@@ -227,7 +227,7 @@ public class MenuTests : Play
 		PlayerPrefs.SetInt ("Coins", 10);
 		Menu ();
 		MenuManager menu = Menu ();
-		RewardBasedVideoAd.Instance.SetLoaded (new Reward { Type = "coins", Amount = 50 });
+		RewardBasedVideoAd.Instance.SetLoaded (new Reward ());
 		Advertisement.SetReady ("rewardedVideo", ShowResult.Finished);
 		menu.ShowRewardedVideoAds ();
 		Assert.Equal ("60", menu.coinText.text);
