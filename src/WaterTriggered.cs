@@ -3,11 +3,6 @@ using UnityEngine;
 public class WaterTriggered : MonoBehaviour {
 
 
-	public WaterTriggered(){
-
-	}
-
-
 	void OnTriggerEnter(Collider col){
 		if (col.gameObject.tag == "Lifter" || col.gameObject.tag == "Truck") {
 			// Game over follows 2 seconds after a lifter or truck enters.
